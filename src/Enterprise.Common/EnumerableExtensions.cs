@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace Enterprise.Common.Collections
+{
+    /// <summary>
+    /// Sequence helpers used as extension methods.
+    /// </summary>
+    public static class EnumerableExtensions
+    {
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (T item in items)
+            {
+                action(item);
+            }
+        }
+    }
+}
