@@ -8,7 +8,6 @@ using Enterprise.Common.Localizing;
 using Enterprise.Common.Network;
 using System;
 using Microsoft.Exchange.WebServices.Data;
-using DataExchangeService = Microsoft.Exchange.WebServices.Data.ExchangeService;
 
 namespace ExchangeWebServicesMailSender
 {
@@ -88,7 +87,7 @@ namespace ExchangeWebServicesMailSender
             return new MessageBuilder(exchangeService, new RecipientNameResolver(exchangeService, new EmptyComponentLogger()));
         }
 
-        private DataExchangeService CreateExchangeService()
+        private ExchangeService CreateExchangeService()
         {
             // Credentials are built before the checks, so a failure inside CreateCredential
             // escapes without the configuration log entry.
@@ -104,7 +103,7 @@ namespace ExchangeWebServicesMailSender
 
             Common.Helpers.ServicePointManagerHelper.ConfigureServicePointManager(enableSsl3: false);
 
-            var exchangeService = new DataExchangeService(exchangeVersion: ExchangeVersion.Exchange2010_SP2, timeZone: TimeZoneInfo.Utc)
+            var exchangeService = new ExchangeService(exchangeVersion: ExchangeVersion.Exchange2010_SP2, timeZone: TimeZoneInfo.Utc)
             {
                 Credentials = new WebCredentials(exchangeNetworkCredentials),
                 Url = new System.Uri(ExchangeWebServiceAddress),

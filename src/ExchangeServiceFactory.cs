@@ -8,12 +8,11 @@ using Enterprise.Common.Logging;
 using Enterprise.Common.Localizing;
 using Enterprise.Common.Network;
 using Microsoft.Exchange.WebServices.Data;
-using DataExchangeService = Microsoft.Exchange.WebServices.Data.ExchangeService;
 
 namespace ExchangeWebServicesMailSender
 {
     /// <summary>
-    /// Builds a configured EwsService from the settings and credential subsets set on its
+    /// Builds a configured ExchangeService from the settings and credential subsets set on its
     /// properties.
     /// </summary>
     public sealed class ExchangeServiceFactory : IExchangeServiceFactory
@@ -44,7 +43,7 @@ namespace ExchangeWebServicesMailSender
         /// Each call returns a new service instance; all three settings properties must be set
         /// before calling.
         /// </summary>
-        public DataExchangeService Create()
+        public ExchangeService Create()
         {
             AssertMailSenderConfiguration();
 
@@ -57,7 +56,7 @@ namespace ExchangeWebServicesMailSender
 
             // The service is pinned to the Exchange 2010 SP2 schema and UTC, so times it returns
             // are interpreted in UTC.
-            var exchangeService = new DataExchangeService(ExchangeVersion.Exchange2010_SP2, TimeZoneInfo.Utc)
+            var exchangeService = new ExchangeService(ExchangeVersion.Exchange2010_SP2, TimeZoneInfo.Utc)
             {
                 Credentials = new WebCredentials(credentials),
                 Url = new Uri(EmailSendingSettingsSubset.WebServiceAddress),
