@@ -106,7 +106,7 @@ namespace ExchangeWebServicesMailSender
             var exchangeService = new ExchangeService(exchangeVersion: ExchangeVersion.Exchange2010_SP2, timeZone: TimeZoneInfo.Utc)
             {
                 Credentials = new WebCredentials(exchangeNetworkCredentials),
-                Url = new System.Uri(ExchangeWebServiceAddress),
+                Url = new Uri(ExchangeWebServiceAddress),
                 Timeout = (int)HttpSendReceiveTimeout.TotalMilliseconds,
                 PreferredCulture = _cultureInfo,
                 TraceEnabled = true,
