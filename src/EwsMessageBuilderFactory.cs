@@ -103,7 +103,7 @@ namespace ExchangeWebServicesMailSender
 
             Common.Helpers.ServicePointManagerHelper.ConfigureServicePointManager(enableSsl3: false);
 
-            var exchangeService = new ExchangeService(exchangeVersion: ExchangeVersion.Exchange2010_SP2, timeZone: TimeZoneInfo.Utc)
+            return new ExchangeService(exchangeVersion: ExchangeVersion.Exchange2010_SP2, timeZone: TimeZoneInfo.Utc)
             {
                 Credentials = new WebCredentials(exchangeNetworkCredentials),
                 Url = new Uri(ExchangeWebServiceAddress),
@@ -113,7 +113,6 @@ namespace ExchangeWebServicesMailSender
                 TraceFlags = TraceFlags.EwsRequest | TraceFlags.EwsResponse,
                 TraceListener = new EwsTraceListener(_logger),
             };
-            return exchangeService;
         }
 
         private void AssertMailSenderConfiguration(NetworkCredential credentials, string exchangeWebServiceAddress)

@@ -56,7 +56,7 @@ namespace ExchangeWebServicesMailSender
 
             // The service is pinned to the Exchange 2010 SP2 schema and UTC, so times it returns
             // are interpreted in UTC.
-            var exchangeService = new ExchangeService(ExchangeVersion.Exchange2010_SP2, TimeZoneInfo.Utc)
+            return new ExchangeService(ExchangeVersion.Exchange2010_SP2, TimeZoneInfo.Utc)
             {
                 Credentials = new WebCredentials(credentials),
                 Url = new Uri(EmailSendingSettingsSubset.WebServiceAddress),
@@ -66,7 +66,6 @@ namespace ExchangeWebServicesMailSender
                 TraceFlags = TraceFlags.EwsRequest | TraceFlags.EwsResponse,
                 TraceListener = new EwsTraceListener(_logger),
             };
-            return exchangeService;
         }
 
         private NetworkCredential CreateNetworkCredentials()

@@ -5,7 +5,6 @@ using Enterprise.Common.Mailing;
 using Enterprise.Common.XmlSerialization;
 using Microsoft.Exchange.WebServices.Data;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace ExchangeWebServicesMailSender
 {
@@ -66,9 +65,7 @@ namespace ExchangeWebServicesMailSender
 
         public IEwsMessageBuilder WithHeaders(IEnumerable<MessageHeader> headers)
         {
-            MessageHeader[] messageHeaders = headers.ToArray();
-            _sendableMessage.AddHeaders(messageHeaders);
-
+            _sendableMessage.AddHeaders(headers);
             return this;
         }
 
