@@ -74,7 +74,7 @@ namespace ExchangeWebServicesMailSender
                 exception =>
                 {
                     _logger.Write($"Credentials for email sender is invalid. Exception: {exception}", LogEventType.BadConfiguration);
-                    return (NetworkCredential)null;
+                    return null;
                 });
 
         /// <summary>
