@@ -67,15 +67,15 @@ namespace Stubs.EwsServer
             XElement account = _directory.Elements("Account").FirstOrDefault(candidate => authorization ==
                 "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes($"{candidate.Attribute("Login").Value}:{candidate.Attribute("Password").Value}")));
             XElement answer = null;
-            int statusCode = 400;
+            HttpStatusCode statusCode = HttpStatusCode.BadRequest;
             if (account == null)
             {
-                statusCode = 401;
+                statusCode = HttpStatusCode.Unauthorized;
                 context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"EWS\"");
             }
             else if (context.Request.Url.AbsolutePath != EwsPath)
             {
-                statusCode = 404;
+                statusCode = HttpStatusCode.NotFound;
             }
             else if ((bool?)account.Attribute("Disabled") == true)
             {
@@ -100,7 +100,7 @@ namespace Stubs.EwsServer
             }
             else
             {
-                context.Response.StatusCode = statusCode;
+                context.Response.StatusCode = (int)statusCode;
             }
 
             context.Response.Close();
